@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace Remonteiro.UI.Views
+{
+    public partial class WelcomePage : UserControl
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML; the view model supplies all state.
+        /// </summary>
+        public WelcomePage()
+        {
+            InitializeComponent();
+        }
+    }
+}
