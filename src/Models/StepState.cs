@@ -1,0 +1,9 @@
+namespace Remonteiro.UI.Models
+{
+    public enum StepState
+    {
+        Pending,
+        InProgress,
+        Completed
+    }
+}
