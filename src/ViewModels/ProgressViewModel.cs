@@ -18,7 +18,7 @@ namespace Remonteiro.UI.ViewModels
         private string _statusText = "Preparando...";
         private bool _isInstalling;
 
-        public event Action<bool, Models.InstallResult?>? InstallCompleted;
+        public event Action<bool, InstallResult?>? InstallCompleted;
 
         public ProgressViewModel()
         {
